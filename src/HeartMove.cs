@@ -112,10 +112,12 @@ public class HeartMove : MonoBehaviour
     /// </summary>
     IEnumerator HeartMoveMethod(float second)
     {
+        float last = Time.time;
         while (true)
         {
             yield return new WaitForSeconds(second);
-            transform.position += direction * speed * Time.deltaTime;
+            transform.position += direction * speed * (Time.time - last);
+            last = Time.time;
             LimitHeart();
         }
     }

@@ -128,6 +128,9 @@ public class GameTests
         Tap();
         Assert.Equal(1.5f, Heart.transform.position.x, 0.01f);
         Assert.Equal(1.5f, Heart.transform.position.y, 0.01f);
+        Engine.Frame(1 / 60f);
+        Engine.Frame(1 / 60f);
+        Assert.Equal(1.67f, Heart.transform.position.x, 0.01f);
         for (int i = 0; i < 150; i++)
         {
             Engine.Frame(0.02f);

@@ -12,7 +12,7 @@ namespace UnityEngine;
 
 /// <summary>
 /// The host's calls: Frame, or Run in frames of 0.02 s, lets game time pass; Clear destroys every
-/// object, and so ends their coroutines, before a scene is built again.
+/// object before a scene is built again.
 /// </summary>
 public static class Engine
 {
@@ -23,8 +23,8 @@ public static class Engine
 
     public static void Frame(float deltaTime)
     {
-        Time.deltaTime = deltaTime;
         _now += deltaTime;
+        Time.time = (float)_now;
         List<MonoBehaviour> behaviours = Objects.OfType<MonoBehaviour>().Where(b => b.gameObject.activeSelf).ToList();
         behaviours.Where(_started.Add).ToList().ForEach(b => Call(b, "Start"));
         behaviours.ForEach(b => Call(b, "Update"));
@@ -137,7 +137,7 @@ public class WaitForSeconds
 
 public static class Time
 {
-    public static float deltaTime;
+    public static float time;
 }
 
 public static class Random
