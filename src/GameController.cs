@@ -102,7 +102,7 @@ public class GameController : MonoBehaviour
         switch (_currentState)
         {
             case State.Awake:
-                if (_allowclick && Toucher.Instance.CheckTouchObject("Heart") && _allowclick)
+                if (Toucher.Instance.CheckTouchObject("Heart") && _allowclick)
                 {
                     _allowclick = false;
                     _currentState = State.Start;
